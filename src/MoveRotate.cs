@@ -19,8 +19,12 @@ public class MoveRotate : MonoBehaviour {
 	bool rotateRight;
 	bool rotateLeft;
 
+	bool tilt;
+
 	void Start(){
 		sideInput = 0;
+		// PlayerPrefs "Touch" 0 means tilt steering, chosen with the Acc button; touch is the default.
+		tilt = PlayerPrefs.GetInt ("Touch", 1) == 0;
 		StartCoroutine ("instructToRotate");
 	}
 
@@ -42,6 +46,18 @@ public class MoveRotate : MonoBehaviour {
 	}
 
 	void Update () {
+
+		if(tilt){
+			// Tilting past the dead zone holds that side, as a touch does; inside it releases.
+			float x = Input.acceleration.x;
+			if(x > .2f && !right){
+				touchRight ();
+			}else if(x < -.2f && !left){
+				touchLeft ();
+			}else if(Mathf.Abs (x) <= .2f){
+				touchEnded ();
+			}
+		}
 
 		if(right){
 			sideInput=Mathf.Min(sideInput+Time.deltaTime*4,1);

@@ -9,7 +9,8 @@ public class PowerUps : MonoBehaviour {
 	}
 
 	void Spawn(){
-	
+		// A ship pickup is tagged Player, so the ship that catches it adds a ship.
+		Instantiate (randomShip (), transform.position, transform.rotation);
 	}
 
 	GameObject randomShip(){

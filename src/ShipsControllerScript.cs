@@ -60,6 +60,8 @@ public class ShipsControllerScript : MonoBehaviour
 		{
 		if (actives == 0)
 				return;
+		// Eases the banking toward the rotation that the path's curve asked for.
+		currentRot = Mathf.Lerp (currentRot, rotation, Time.deltaTime * 2);
 		}
 
 	/// <summary>

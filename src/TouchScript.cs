@@ -22,6 +22,10 @@ public class TouchScript : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		// Signs the player in once, for the leaderboard.
+		if (PlayerPrefs.GetInt ("authenticate") != 1) {
+			Social.localUser.Authenticate (success => PlayerPrefs.SetInt ("authenticate", success ? 1 : 0));
+		}
 		// Hints start fully transparent. Only touch_left is checked, so the other two are expected
 		// to be assigned with it.
 		if (touch_left != null) {
