@@ -137,7 +137,6 @@ public static class Scenes {
 
 		Obstacles obstacles = make ("Obstacles", leader.transform).AddComponent<Obstacles> ();
 		obstacles.bpm = 120;
-		obstacles.startDelay = 1;
 		obstacles.minTimeForNextLife = 10;
 		obstacles.maxTimeForNextLife = 20;
 		obstacles.minTimeForNextMusic = 8;
