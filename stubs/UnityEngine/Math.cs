@@ -20,7 +20,6 @@ namespace UnityEngine
 
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
 		public static Vector3 right { get { return new Vector3 (1, 0, 0); } }
 		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
@@ -41,8 +40,6 @@ namespace UnityEngine
 		internal float this [int i] { get { return i == 0 ? x : i == 1 ? y : z; } }
 
 		internal N.Vector3 n { get { return new N.Vector3 (x, y, z); } }
-
-		public override string ToString () { return "(" + x.ToString ("0.0") + ", " + y.ToString ("0.0") + ", " + z.ToString ("0.0") + ")"; }
 	}
 
 	public struct Quaternion

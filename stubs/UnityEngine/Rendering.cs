@@ -165,7 +165,7 @@ namespace UnityEngine
 		public void SetInteger (string name, int value) { parameters [name] = value; }
 	}
 
-	public enum FFTWindow { Rectangular, BlackmanHarris }
+	public enum FFTWindow { BlackmanHarris }
 
 	public class AudioClip : Object
 	{
@@ -192,7 +192,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>The magnitudes of a plain DFT over the 2n samples from the playing point,
-		/// weighted by the window; all zero while nothing plays.</summary>
+		/// weighted by the window (Blackman-Harris, the one there is); all zero while nothing plays.</summary>
 		public void GetSpectrumData (float[] spectrum, int channel, FFTWindow window)
 		{
 			int n = spectrum.Length * 2, start = (int)(time * clip.frequency);
@@ -200,7 +200,7 @@ namespace UnityEngine
 				double re = 0, im = 0;
 				for (int j = 0; isPlaying && j < n; j++) {
 					double a = 2 * Math.PI * j / (n - 1);
-					double w = window == FFTWindow.Rectangular ? 1 : 0.35875 - 0.48829 * Math.Cos (a) + 0.14128 * Math.Cos (2 * a) - 0.01168 * Math.Cos (3 * a);
+					double w = 0.35875 - 0.48829 * Math.Cos (a) + 0.14128 * Math.Cos (2 * a) - 0.01168 * Math.Cos (3 * a);
 					double x = clip.samples [(start + j) % clip.samples.Length] * w;
 					re += x * Math.Cos (2 * Math.PI * k * j / n);
 					im -= x * Math.Sin (2 * Math.PI * k * j / n);
