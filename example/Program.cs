@@ -52,15 +52,14 @@ public static class Program {
 	/// <summary>
 	/// At time at: a button tag touched for x seconds, "tilt" to x, or "Q" held for x seconds.
 	/// </summary>
-	public static void cue (float at, string name, float x = 0.1f) {
+	public static void cue (float at, string name, float x) {
 		cues.Add ((at, name, x));
 	}
 
 	/// <summary>
-	/// Runs frames for seconds or until the run ends (Quit, or a scene that is not in the build), and
-	/// says whether it goes on.
+	/// Runs frames for seconds or until the run ends: at Quit, or at a scene that is not in the build.
 	/// </summary>
-	public static bool run (float seconds, bool status = false) {
+	public static void run (float seconds, bool status = false) {
 		for (float end = now + seconds - Step / 2; now < end;) {
 			play ();
 			string scene = Engine.scene;
@@ -70,12 +69,11 @@ public static class Program {
 				Console.WriteLine ("scene " + Engine.scene);
 			if (Engine.quit || !Engine.scenes.ContainsKey (Engine.scene)) {
 				Console.WriteLine (Engine.quit ? "quit" : Engine.scene + " is not in the build: the run ends");
-				return false;
+				return;
 			}
 			if (status && (int)(now + Step / 2) != (int)(now - Step / 2))
 				Console.WriteLine (line ());
 		}
-		return true;
 	}
 
 	static void play () {
