@@ -155,8 +155,8 @@ public static class Scenes {
 		visualizer.cylinder = Engine.prefab (make ("Tunnel segment", null, default (Vector3), "Fundo"));
 		// R, G, B, RG, RB, GB, RGB, and the default last.
 		visualizer.laneMaterials = new[] { new Color (1, 0, 0), new Color (0, 1, 0), new Color (0, 0, 1), new Color (1, 1, 0), new Color (1, 0, 1), new Color (0, 1, 1), new Color (1, 1, 1), new Color (0, 0, 0) }.Select (c => material (c)).ToArray ();
-		BARController[][] rows = Enumerable.Range (0, 2).Select (r => Enumerable.Range (0, 12).Select (i => {
-			GameObject bar = make ("Bar", visualizer.transform, new Vector3 (i - 6, r * 2, 0));
+		BARController[][] rows = Enumerable.Range (0, 2).Select (r => Enumerable.Range (0, 8).Select (i => {
+			GameObject bar = make ("Bar", visualizer.transform, new Vector3 (i - 4, r * 2, 0));
 			bar.AddComponent<Animation> ();
 			bar.AddComponent<Renderer> ().material = visualizer.laneMaterials [7];
 			return bar.AddComponent<BARController> ();

@@ -40,7 +40,7 @@ public class AudioVisualizer : MonoBehaviour {
         // One beat at the current bpm; 120 bpm waits 0.5 s.
         yield return new WaitForSeconds(60f / bpm);
         aSource.GetSpectrumData(samples, 1, FFTWindow.BlackmanHarris);
-        for(int i = 0; i < samples.Length-4; i+=5)
+        for(int i = 0; i < samples.Length-4 && i/5 < bar.Length; i+=5)
         {
             float time = 0;
             // Higher bins get a larger gain, and the result is kept in 0..1: bin 10 at 0.2 gives

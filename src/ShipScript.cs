@@ -22,6 +22,7 @@ public class ShipScript : MonoBehaviour {
 	private int lastHit;
 	public int lastScore = 10;
 	private bool gotMusic;
+	private bool inflating;
 	// Use this for initialization
 	void OnEnable () {
 		hits = 0;
@@ -115,6 +116,11 @@ public class ShipScript : MonoBehaviour {
 
 	IEnumerator inflateCore() {
 		yield return new WaitForSeconds(0.05f);
+		// One inflation at a time, so none starts from an inflated scale.
+		if (inflating) {
+			yield break;
+		}
+		inflating = true;
 		Vector3 temp = core.transform.localScale;
 		// Core doubles in size over four 0.03 s steps, then shrinks back over six, then is set
 		// exactly to its starting scale.
@@ -128,6 +134,7 @@ public class ShipScript : MonoBehaviour {
 			yield return new WaitForSeconds(0.03f);
 		}
 		core.transform.localScale = temp;
+		inflating = false;
 	}
 
 	void showScore() {

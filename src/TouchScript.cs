@@ -204,7 +204,7 @@ public class TouchScript : MonoBehaviour
 			yield return new WaitForSeconds (0.05f);
 		}
 
-		if (!stopFadeOut [index]) {
+		if (!stopFadeIn [index]) {
 			c.a = 1;
 			touch.material.SetColor ("_TintColor", c);
 		}

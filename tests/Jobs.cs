@@ -111,6 +111,11 @@ public class Jobs : Play {
 		float y = popup.transform.localPosition.y;
 		run (0.2f);
 		Assert.True (popup.transform.localPosition.y > y && popup.color.a < 1);
+		drop (same, s);
+		run (0.1f);
+		drop (same, s);
+		run (0.5f);
+		Assert.Equal (1.25f * 1.25f * 1.25f, s.core.transform.localScale.x, 3);
 	}
 
 	[Fact]
