@@ -18,7 +18,7 @@ public class Ads : MonoBehaviour {
         }
     }
 
-    public static Ads getInstante()
+    public static Ads getInstance()
     {
         return single;
     }

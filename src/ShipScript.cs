@@ -51,7 +51,7 @@ public class ShipScript : MonoBehaviour {
 		}
 		else if (otherTag.Contains("Music"))
 		{
-			instantiatePaticle(musicFeedback, 1.0f, false);
+			instantiateParticle(musicFeedback, 1.0f, false);
 			Manager.manager.hitMusic(controllerScript.getLane(index), this);
 			gotMusic = true;
 			Invoke("showScore", 0.2f);
@@ -167,7 +167,7 @@ public class ShipScript : MonoBehaviour {
 	}
 
 	void destroy() {
-		instantiatePaticle(obstacleFeedback, 1.0f, true);
+		instantiateParticle(obstacleFeedback, 1.0f, true);
 		Manager.manager.lostMultiply(index);
 		// Slow motion is only triggered while more than one ship is active.
 		if (controllerScript.getActives() > 1) {
@@ -182,7 +182,7 @@ public class ShipScript : MonoBehaviour {
 		return index;
 	}
 
-	void instantiatePaticle(GameObject particle, float time, bool isObstacle) {
+	void instantiateParticle(GameObject particle, float time, bool isObstacle) {
 		GameObject particleInstance = Instantiate(particle, transform.position,	controllerScript.gameObject.transform.rotation) as GameObject;
 		particleInstance.transform.parent = controllerScript.gameObject.transform;
 		particleInstance.SetActive (true);

@@ -426,6 +426,6 @@ public class ShipsControllerScript : MonoBehaviour
 
 	void ShowAds ()
 	{
-		Ads.getInstante().show();
+		Ads.getInstance().show();
 	}
 }

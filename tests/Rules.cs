@@ -78,8 +78,8 @@ public class Rules : Play {
 		for (int seed = 0; seed < 6; seed++) {
 			Manager m = start ("Main 2", seed);
 			run (0.02f);
-			Ads.getInstante ().show ();
-			bool advert = Ads.getInstante ().ads.Any (a => a.activeSelf);
+			Ads.getInstance ().show ();
+			bool advert = Ads.getInstance ().ads.Any (a => a.activeSelf);
 			Assert.NotEqual (advert, Engine.next == "GameOver");
 			Assert.Equal (!advert, m.visualizer.aSource.isPlaying);
 			seen [advert ? 1 : 0] = true;
