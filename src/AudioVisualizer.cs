@@ -42,10 +42,9 @@ public class AudioVisualizer : MonoBehaviour {
         aSource.GetSpectrumData(samples, 1, FFTWindow.BlackmanHarris);
         for(int i = 0; i < samples.Length-4 && i/5 < bar.Length; i+=5)
         {
-            float time = 0;
             // Higher bins get a larger gain, and the result is kept in 0..1: bin 10 at 0.2 gives
             // 0.2 * 150 = 30, so 0.6.
-            time += Mathf.Clamp(samples[i] * (50 + i * i), 0, 50)/50;
+            float time = Mathf.Clamp(samples[i] * (50 + i * i), 0, 50)/50;
             bar[i/5].setAnim(time);
             bar2[i/5].setAnim(time);
         }

@@ -27,8 +27,7 @@ public class RandomMoves : MonoBehaviour {
 		// angle within ±maxRot, z axis 0 or 1.
 		if(id == 1)
 		{
-			Vector3 tRA = Dequeue();
-			return tRA;
+			return Dequeue();
 		}
 		else if(id == 2)
 		{

@@ -76,9 +76,6 @@ public class ShipScript : MonoBehaviour {
 			}
 			lastHit = -1;
 			Invoke("ResetHit",0.3f);
-			Vector3 position = other.transform.position;
-			position.z += other.bounds.size.z / 2;
-
 			int lane = controllerScript.getLane(index);
 
 			Manager.manager.hit(other.gameObject, this,lane);

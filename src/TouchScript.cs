@@ -62,7 +62,6 @@ public class TouchScript : MonoBehaviour
 				}
 			} else if (finger.phase == TouchPhase.Began) {
 				RaycastHit hit;
-				hit = new RaycastHit ();
 				Ray touchedRay = interfaceCam.ScreenPointToRay (finger.position);
 				if (Physics.Raycast (touchedRay, out hit, 100)) {
 					string tag = hit.collider.gameObject.tag;
@@ -75,7 +74,6 @@ public class TouchScript : MonoBehaviour
 					return;
 				}
 				RaycastHit hit;
-				hit = new RaycastHit ();
 				Ray touchedRay = interfaceCam.ScreenPointToRay (finger.position);
 				if (Physics.Raycast (touchedRay, out hit, 100)) {
 					if (hit.collider.gameObject.tag == "Left" ) {
