@@ -118,19 +118,19 @@ public class ShipScript : MonoBehaviour {
 			yield break;
 		}
 		inflating = true;
-		Vector3 temp = core.transform.localScale;
+		Vector3 startScale = core.transform.localScale;
 		// Core doubles in size over four 0.03 s steps, then shrinks back over six, then is set
 		// exactly to its starting scale.
-		Vector3 temp2 = temp*2;
+		Vector3 inflatedScale = startScale*2;
 		for (int x = 0; x < 4; ++x) {
-			core.transform.localScale = Vector3.Lerp(temp, temp2, x * 0.25f);
+			core.transform.localScale = Vector3.Lerp(startScale, inflatedScale, x * 0.25f);
 			yield return new WaitForSeconds(0.03f);
 		}
 		for (int x = 0; x < 6; ++x) {
-			core.transform.localScale = Vector3.Lerp(temp2, temp, x * 0.15f);
+			core.transform.localScale = Vector3.Lerp(inflatedScale, startScale, x * 0.15f);
 			yield return new WaitForSeconds(0.03f);
 		}
-		core.transform.localScale = temp;
+		core.transform.localScale = startScale;
 		inflating = false;
 	}
 
